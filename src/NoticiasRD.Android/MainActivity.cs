@@ -9,7 +9,6 @@ using Android.Support.V7.App;
 using Android.Util;
 using Android.Views;
 using Android.Widget;
-using Java.Net;
 using QualaLin.NoticiasRD.BO;
 using System;
 using System.Collections.Generic;

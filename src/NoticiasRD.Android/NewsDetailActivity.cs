@@ -14,21 +14,15 @@ using Android.Support.Design.Widget;
 using Android.Support.V4.Content.Res;
 using Android.Support.V7.App;
 using Android.Support.V7.Widget;
-using Android.Text;
-using Android.Text.Method;
-using Android.Text.Style;
 using Android.Util;
 using Android.Views;
 using Android.Webkit;
 using Android.Widget;
 using Android.Gms.Ads;
-using Android.Media;
 
-using Java.Net;
 
 using QualaLin.NoticiasRD.BO;
 
-using Android.Views.Animations;
 
 using System.Threading.Tasks;
 using System.Threading;

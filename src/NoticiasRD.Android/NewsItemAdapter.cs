@@ -8,12 +8,10 @@ using Android.Graphics;
 using Android.Graphics.Drawables;
 using Android.Runtime;
 using Android.Support.V4.Content.Res;
-using Android.Support.V4.Graphics.Drawable;
 using Android.Util;
 using Android.Views;
 using Android.Widget;
 
-using Java.Net;
 
 using QualaLin.NoticiasRD.BO;
 

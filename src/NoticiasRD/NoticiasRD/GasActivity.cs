@@ -13,18 +13,15 @@ using System.Threading;
 using QualaLin.NoticiasRD.BO;
 using Android.Net;
 using NoticiasRD.Helpers;
-using Android.Support.V4.View;
 using Android.Support.V7.Widget;
 using Android.Support.Design.Widget;
 
 using Android.Gms.Ads;
-using Android.Gms.Ads.Doubleclick;
 using Android.Support.V4.Widget;
 using Android.Support.V4.Content.Res;
 using System.Dynamic;
 using System.Globalization;
 using RestSharp;
-using Android.Support.V4.App;
 
 
 namespace NoticiasRD
@@ -34,7 +31,7 @@ namespace NoticiasRD
     {
         protected override void OnCreate(Bundle savedInstanceState)
         {
-            System.IFormatProvider iFmtProvider = new System.Globalization.CultureInfo("es-DO");
+            System.IFormatProvider iFmtProvider = new System.Globalization.CultureInfo("es-DO") { NumberFormat = { CurrencySymbol = "$" } };
 
             base.OnCreate(savedInstanceState);
             SetContentView(Resource.Layout.ActivityGasPrice);

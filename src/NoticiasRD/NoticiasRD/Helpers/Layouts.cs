@@ -1,7 +1,6 @@
 using System;
 using Android.Views;
 using Android.App;
-using NoticiasRD.Resources;
 using Android.Content;
 using System.Collections.Generic;
 using QualaLin.NoticiasRD.BO;
@@ -12,6 +11,8 @@ namespace NoticiasRD.Helpers
 {
     public static class Layouts
     {
+        private const string ApiUrl = "https://news-api.example/";
+
         public static void LoadMenuSection(int itemID, View contextView, Activity contextActivity)
         {
             Intent intent;
@@ -107,7 +108,7 @@ namespace NoticiasRD.Helpers
             if (string.IsNullOrEmpty(newsPaperID))
                 newsPaperID = "00000000-0000-0000-0000-000000000000";
 
-            var client = new RestSharp.RestClient("https://news-api.example/");
+            var client = new RestSharp.RestClient(Environment.GetEnvironmentVariable("NOTICIASRD_API_URL") ?? ApiUrl);
             var request = new RestSharp.RestRequest($"api/articles/{requestRoute}/{newsPaperID}", RestSharp.Method.GET);
             var response = client.Execute<List<vw_Articulos>>(request);
             if (response.ResponseStatus == RestSharp.ResponseStatus.Completed)
@@ -118,7 +119,7 @@ namespace NoticiasRD.Helpers
 
         public static List<ValuacionCombustible> GetGasPrices()
         {
-            var client = new RestSharp.RestClient("https://news-api.example/");
+            var client = new RestSharp.RestClient(Environment.GetEnvironmentVariable("NOTICIASRD_API_URL") ?? ApiUrl);
             var request = new RestSharp.RestRequest("api/articles/gasprices/", RestSharp.Method.GET);
             var response = client.Execute<List<ValuacionCombustible>>(request);
             if (response.ResponseStatus == RestSharp.ResponseStatus.Completed)
@@ -145,7 +146,7 @@ namespace NoticiasRD.Helpers
                 return "hace un minuto";
             if (diffDays < 45 * 60)
                 return $"hace {diff.Minutes} minutos";
-            if (diffDays < 90 * 60 || diff.Hours <= 1)
+            if (diffDays < 2 * 60 * 60)
                 return "hace una hora";
             if (diffDays < 24 * 3600)
                 return $"hace {diff.Hours} horas";
