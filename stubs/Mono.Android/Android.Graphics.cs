@@ -61,9 +61,7 @@ namespace Android.Graphics.Drawables
 
 	public class BitmapDrawable : Drawable
 	{
-		public BitmapDrawable(Resources res, Bitmap bitmap) : base(bitmap.ToString()) { Bitmap = bitmap; }
-
-		public Bitmap Bitmap { get; }
+		public BitmapDrawable(Resources res, Bitmap bitmap) : base(bitmap.ToString()) { }
 	}
 
 	// Shows its first layer until StartTransition, then its last.

@@ -16,8 +16,7 @@ namespace Android.OS
 	[System.Flags]
 	public enum ParcelableWriteFlags
 	{
-		None = 0,
-		ReturnValue = 1
+		None = 0
 	}
 
 	public interface IParcelable

@@ -62,22 +62,15 @@ namespace Android.Widget
 
 		public bool PerformItemClick(View view, int position, long id)
 		{
-			ItemClick?.Invoke(this, new ItemClickEventArgs(view, position, id));
+			ItemClick?.Invoke(this, new ItemClickEventArgs(position));
 			return ItemClick != null;
 		}
 
 		public class ItemClickEventArgs : EventArgs
 		{
-			public ItemClickEventArgs(View view, int position, long id)
-			{
-				View = view;
-				Position = position;
-				Id = id;
-			}
+			public ItemClickEventArgs(int position) { Position = position; }
 
-			public View View { get; }
 			public int Position { get; }
-			public long Id { get; }
 		}
 	}
 
