@@ -23,7 +23,8 @@ while ((line = Console.ReadLine()) != null)
 	if (words.Length == 0)
 		continue;
 	string answer = null;
-	Instrumentation.RunOnMainSync(() => answer = Do(words));
+	try { Instrumentation.RunOnMainSync(() => answer = Do(words)); }
+	catch (Exception e) { answer = $"error: {e.Message}"; }
 	if (answer != null)
 		Console.WriteLine(answer);
 	Instrumentation.WaitForIdleSync();
@@ -41,7 +42,7 @@ string Do(string[] words)
 	{
 		"tap" => Shown()?.PerformClick() == true,
 		"touch" => Shown()?.DispatchTouchEvent() == true,
-		"item" => Shown() is ListView list && int.TryParse(words.ElementAtOrDefault(2), out int row) && row < list.ChildCount
+		"item" => Shown() is ListView list && int.TryParse(words.ElementAtOrDefault(2), out int row) && row >= 0 && row < list.ChildCount
 			&& list.PerformItemClick(list.GetChildAt(row), row, row),
 		"refresh" => Shown() is SwipeRefreshLayout refresher && Run(refresher.PerformRefresh),
 		"close" => Shown() is DrawerLayout drawer && Run(() => drawer.CloseDrawer((int)GravityFlags.Start)),

@@ -68,6 +68,7 @@ namespace NoticiasRD.Tests
 		{
 			Launch(api.Url);
 			Expect(nameof(MainActivity), () => Top?.ToString());
+			Assert.Single(OnUi(() => Instrumentation.Activities.ToArray()));
 			Rows(2);
 			var full = Row(0);
 			Assert.Equal(new[] { "Lluvias en el norte", "País", "hace 3 horas", "El COE alerta.", "listin" },
