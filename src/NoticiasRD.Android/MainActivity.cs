@@ -35,6 +35,7 @@ namespace NoticiasRD
 		ListView lst;
 		List<vw_Articulos> articulos;
 		bool isRefreshing;
+		bool itemClickAdded;
 
         protected override void OnCreate (Bundle savedInstanceState)
 		{
@@ -106,7 +107,7 @@ namespace NoticiasRD
 		}
 
 		private void ShowArticulos(ProgressDialog progress) {
-			articulos = LoadArticulos ();
+			var loaded = LoadArticulos ();
 
 			// If a progress dialog was passed in, close it
 			if (progress != null)
@@ -114,14 +115,15 @@ namespace NoticiasRD
 			
             RunOnUiThread(() => {
 
-                if (articulos != null)
+                if (loaded != null)
                 {
+                    articulos = loaded;
                     var adapter = new NewsItemAdapter(this, articulos);
                     adapter.NotifyDataSetChanged();
                     lst.Adapter = adapter;
 
                     //Make sure that the event handler was not added more than once
-                    if (!isRefreshing)
+                    if (!itemClickAdded)
                         lst.ItemClick += (sender, e) =>
                         {
                             var intentNewsDetails = new Intent(this, typeof(NewsDetailActivity));
@@ -131,6 +133,7 @@ namespace NoticiasRD
                             intentNewsDetails.PutExtra("com.obvenix.noticiasrd.CurrentNewsIndex", e.Position);
                             StartActivity(intentNewsDetails);
                         };
+                    itemClickAdded = true;
                 }
                 else
                 {
@@ -138,7 +141,7 @@ namespace NoticiasRD
                     {
                         Snackbar
                         .Make(FindViewById<DrawerLayout>(Resource.Id.MainDrawer), NoticiasRD.Resource.String.NewsLoadingError, Snackbar.LengthLong)
-                        .SetAction(Resource.String.TryAgain, obj => ShowArticulos(progress))
+                        .SetAction(Resource.String.TryAgain, obj => ThreadPool.QueueUserWorkItem(o => ShowArticulos(progress)))
                         .Show(); // Don’t forget to show!
 
 

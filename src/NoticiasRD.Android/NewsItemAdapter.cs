@@ -99,6 +99,7 @@ namespace NoticiasRD
             view.FindViewById<TextView>(Resource.Id.txtDescription).Text = item.Sinopsis;
             view.FindViewById<ImageView>(Resource.Id.txtNewspaper).SetImageDrawable(ResourcesCompat.GetDrawable(this._context.Resources, GetDrawableFromNewsSource(item.FuenteID), null));
 
+            view.FindViewById<ImageView>(Resource.Id.txtNewsImg).Tag = item;
             ThreadPool.QueueUserWorkItem(o => LoadImage(item.Adjunto, view.FindViewById<ImageView>(Resource.Id.txtNewsImg), position));
 
 

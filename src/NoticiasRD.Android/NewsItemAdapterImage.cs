@@ -41,6 +41,10 @@ namespace NoticiasRD
 
 			_context.RunOnUiThread(() =>
 			{
+				// The row may have been reused for another article while the picture came.
+				if (imageView.Tag != _items[position])
+					return;
+
 				var transition = CreateImageTransition(new BitmapDrawable(_context.Resources, bitmap));
 				imageView.SetImageDrawable(transition);
 				transition.StartTransition(500);

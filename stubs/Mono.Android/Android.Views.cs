@@ -33,6 +33,8 @@ namespace Android.Views
 
 		public ViewStates Visibility { get; set; }
 
+		public Java.Lang.Object Tag { get; set; }
+
 		public ViewGroup Parent { get; internal set; }
 
 		public Graphics.Drawables.Drawable Background { get; private set; }

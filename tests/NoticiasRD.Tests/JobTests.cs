@@ -2,7 +2,10 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Net.Http;
 using System.Net.Sockets;
+using System.Text;
+using System.Threading.Tasks;
 using Android.App;
 using Android.Content;
 using Android.Support.Design.Widget;
@@ -192,20 +195,44 @@ namespace NoticiasRD.Tests
 		[Fact]
 		public void PullToRefreshReloadsTheList()
 		{
-			Launch(api.Url);
-			Rows(2);
-			File.WriteAllText(api.DataFile, SampleApi.Data.Replace("\"covernews\": [", "\"covernews\": [ { \"FuenteID\": \"AC699201-35C3-4138-9320-42BE88BB895A\", \"Titulo\": \"Nueva\", \"Categoria\": \"\", \"Adjunto\": \"\" },"));
+			var pictures = new TcpListener(IPAddress.Loopback, 0);
+			pictures.Start();
+			byte[] png = new HttpClient().GetByteArrayAsync(api.Url + "img/portada.png").Result;
+			string data = SampleApi.Data.Replace("img/portada.png", $"http://127.0.0.1:{((IPEndPoint)pictures.LocalEndpoint).Port}/portada.png");
+			File.WriteAllText(api.DataFile, data);
 			try
 			{
-				OnUi(() => Find<SwipeRefreshLayout>(Resource.Id.swipeRefresher).PerformRefresh());
-				Rows(3);
-				Assert.Equal("Nueva", Title(0));
-				Assert.False(Find<SwipeRefreshLayout>(Resource.Id.swipeRefresher).Refreshing);
+				Launch(api.Url);
+				Rows(2);
+				using (var late = pictures.AcceptTcpClient())
+				{
+					File.WriteAllText(api.DataFile, data.Replace("\"covernews\": [", "\"covernews\": [ { \"FuenteID\": \"AC699201-35C3-4138-9320-42BE88BB895A\", \"Titulo\": \"Nueva\", \"Categoria\": \"\", \"Adjunto\": \"\" },"));
+					OnUi(() => Find<SwipeRefreshLayout>(Resource.Id.swipeRefresher).PerformRefresh());
+					Rows(3);
+					Assert.Equal("Nueva", Title(0));
+					Assert.False(Find<SwipeRefreshLayout>(Resource.Id.swipeRefresher).Refreshing);
+					Answer(late, png);
+				}
+				// The picture that came late stays off the reused row, which now shows an article without one.
+				using (var picture = pictures.AcceptTcpClient())
+					Answer(picture, png);
+				Expect("bitmap 4x3", () => Row(1).Show(Resource.Id.txtNewsImg));
+				Assert.Equal("default_img", Row(0).Show(Resource.Id.txtNewsImg));
 			}
 			finally
 			{
 				File.WriteAllText(api.DataFile, SampleApi.Data);
+				pictures.Stop();
 			}
+		}
+
+		static void Answer(TcpClient client, byte[] png)
+		{
+			var stream = client.GetStream();
+			var request = new StreamReader(stream);
+			while (request.ReadLine() is { Length: > 0 }) { }
+			stream.Write(Encoding.ASCII.GetBytes($"HTTP/1.1 200 OK\r\nContent-Type: image/png\r\nContent-Length: {png.Length}\r\nConnection: close\r\n\r\n"));
+			stream.Write(png);
 		}
 
 		[Fact]
@@ -220,11 +247,24 @@ namespace NoticiasRD.Tests
 			gate.Stop();
 			Expect("No se pudieron cargar las noticias. [Reintentar]", () => Instrumentation.Snackbar?.ToString());
 			Assert.Null(OnUi(() => Dialogs<ProgressDialog>()));
+			// The retry loads away from the UI thread, which stays free meanwhile.
+			gate.Start();
+			Top.RunOnUiThread(() => Instrumentation.Snackbar.PerformAction());
+			using (var request = gate.AcceptTcpClient())
+				Assert.True(Task.Run(() => Text(Resource.Id.helperText)).Wait(TimeSpan.FromSeconds(5)));
+			gate.Stop();
+			Expect("No se pudieron cargar las noticias. [Reintentar]", () => Instrumentation.Snackbar?.ToString());
+			// Loaded at last by a pull to refresh, the articles open on a tap, even after a refresh that fails.
 			using (new NewsApiServer(SampleApi.Data, port))
 			{
-				OnUi(() => Instrumentation.Snackbar.PerformAction());
+				OnUi(() => Find<SwipeRefreshLayout>(Resource.Id.swipeRefresher).PerformRefresh());
 				Rows(2);
 			}
+			var failed = OnUi(() => Instrumentation.Snackbar);
+			OnUi(() => Find<SwipeRefreshLayout>(Resource.Id.swipeRefresher).PerformRefresh());
+			Expect(true, () => Instrumentation.Snackbar != failed);
+			OnUi(() => Find<Android.Widget.ListView>(Resource.Id.lstArticulos).PerformItemClick(null, 0, 0));
+			Expect(nameof(NewsDetailActivity), () => Top?.ToString());
 		}
 
 		[Fact]
