@@ -34,7 +34,6 @@ namespace NoticiasRD
 	{
 		ListView lst;
 		List<vw_Articulos> articulos;
-		bool isRefreshing;
 		bool itemClickAdded;
 
         protected override void OnCreate (Bundle savedInstanceState)
@@ -100,7 +99,6 @@ namespace NoticiasRD
             var refresher = FindViewById<SwipeRefreshLayout> (Resource.Id.swipeRefresher);
             refresher.SetColorSchemeColors ((int)Color.Red, (int)Color.Blue, (int)Color.Yellow, (int)Color.Green);
             refresher.Refresh += (object sender, EventArgs e) => {
-                isRefreshing = true;
                 ThreadPool.QueueUserWorkItem (o => ShowArticulos (null));
                 refresher.Refreshing = false;
             };
