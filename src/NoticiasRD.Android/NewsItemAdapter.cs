@@ -37,8 +37,8 @@ namespace NoticiasRD
 
 
         private void CreateImageCache() {
-            int mydisplay = (int)(Java.Lang.Runtime.GetRuntime().MaxMemory() / 1024) / 8;
-            _cache = new ImageCache(mydisplay);
+            int cacheSize = (int)(Java.Lang.Runtime.GetRuntime().MaxMemory() / 1024) / 8;
+            _cache = new ImageCache(cacheSize);
         }
 
         public override vw_Articulos this[int position]

@@ -62,8 +62,8 @@ namespace NoticiasRD
                 Layouts.LoadMenuSection(e.MenuItem.ItemId, mainDrawer, this);
             };
 
-            var mainDrawerToogle = new Android.Support.V7.App.ActionBarDrawerToggle(this, mainDrawer, Resource.Drawable.ic_menu_black_24dp, Resource.Drawable.ic_menu_black_24dp);
-            mainDrawer.AddDrawerListener(mainDrawerToogle);
+            var mainDrawerToggle = new Android.Support.V7.App.ActionBarDrawerToggle(this, mainDrawer, Resource.Drawable.ic_menu_black_24dp, Resource.Drawable.ic_menu_black_24dp);
+            mainDrawer.AddDrawerListener(mainDrawerToggle);
 
             mainDrawer.DrawerOpened += MainDrawer_DrawerOpened;
             mainDrawer.DrawerClosed += MainDrawer_DrawerClosed;

@@ -133,8 +133,8 @@ namespace NoticiasRD.Helpers
             var current = new TimeSpan(DateTime.Now.Ticks);
             var postTime = new TimeSpan(dt.Ticks);
             var diff = current - postTime;
-            var diffDays = Math.Abs(diff.TotalSeconds);
-            if (diffDays < 60)
+            var diffSeconds = Math.Abs(diff.TotalSeconds);
+            if (diffSeconds < 60)
             {
                 if (diff.Seconds != 1)
                     return $"hace {diff.Seconds} segundos";
@@ -142,19 +142,19 @@ namespace NoticiasRD.Helpers
                     return "hace un segundo";
             }
 
-            if (diffDays < 2 * 60)
+            if (diffSeconds < 2 * 60)
                 return "hace un minuto";
-            if (diffDays < 45 * 60)
+            if (diffSeconds < 45 * 60)
                 return $"hace {diff.Minutes} minutos";
-            if (diffDays < 2 * 60 * 60)
+            if (diffSeconds < 2 * 60 * 60)
                 return "hace una hora";
-            if (diffDays < 24 * 3600)
+            if (diffSeconds < 24 * 3600)
                 return $"hace {diff.Hours} horas";
-            if (diffDays < 48 * 3600)
+            if (diffSeconds < 48 * 3600)
                 return "ayer";
-            if (diffDays < 30 * 24 * 60 * 60)
+            if (diffSeconds < 30 * 24 * 60 * 60)
                 return $"hace {diff.Days} días";
-            if (diffDays < 12 * 30 * 24 * 60 * 60)
+            if (diffSeconds < 12 * 30 * 24 * 60 * 60)
             {
                 int months = Convert.ToInt32(Math.Floor(diff.Days / 30.0));
                 if (months > 1)
