@@ -172,8 +172,7 @@ namespace NoticiasRD
 
 		public override void OnCreateContextMenu (IContextMenu menu, View v, IContextMenuContextMenuInfo menuInfo) {
 			if (v.Id == Resource.Id.fab) {
-				var inflater = MenuInflater;
-				inflater.Inflate (Resource.Menu.article_menu, menu);
+				MenuInflater.Inflate (Resource.Menu.article_menu, menu);
 			}
 		}
 
@@ -184,11 +183,9 @@ namespace NoticiasRD
 
 			var articuloDetail = FindViewById<LinearLayout> (Resource.Id.articleDetail);
 
-			var response = item.ItemId;
-
 			string shareBody, title;
 
-			switch (response) {
+			switch (item.ItemId) {
 				case Resource.Id.article_menu_open_safari:
 					if (articulos != null) {
 						var uri = currentArticulo.URL.Replace ("\n", "").Replace ("\t", "");

@@ -35,8 +35,7 @@ namespace NoticiasRD.Helpers
                     break;
                 case Resource.Id.nav_onlinenewspapers:
                     var builder = new AlertDialog.Builder(contextActivity);
-                    int itemsID = Resource.Array.onlineNetspaperNames;
-                    builder.SetItems(itemsID, (sender, e) =>
+                    builder.SetItems(Resource.Array.onlineNetspaperNames, (sender, e) =>
                     {
                         string newspaperID;
                         switch (e.Which)
